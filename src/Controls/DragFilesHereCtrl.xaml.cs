@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Ash_Lang2.Interop;
 
 namespace Photooptimizer.Controls
 {
@@ -14,6 +15,10 @@ namespace Photooptimizer.Controls
         public DragFilesHereCtrl()
         {
             InitializeComponent();
+            DescriptionTextBlock.Text = Lang._("Photooptimizer.StartScreen.Description", "Drag image files or folders here, or add them with the buttons below.");
+            AddFileButton.Content = Lang._("Photooptimizer.StartScreen.AddFile", "Add file");
+            AddFolderButton.Content = Lang._("Photooptimizer.StartScreen.AddFolder", "Add folder");
+            OpenSampleFolderLabel.Content = Lang._("Photooptimizer.StartScreen.OpenSampleFolder", "Open sample folder");
         }
 
         /// <summary>

@@ -2,6 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
+using Ash_Lang2.Interop;
 using System.Windows.Shapes;
 
 namespace Photooptimizer.Controls
@@ -24,6 +26,8 @@ namespace Photooptimizer.Controls
         public EffectsFolderItem()
         {
             InitializeComponent();
+            openButton.Content = Lang._("Photooptimizer.EffectFolder.Open", "Open");
+            deleteButton.Content = Lang._("Photooptimizer.EffectFolder.Delete", "Delete");
             Data = new EffectsFolderItemData();
             this.DataContext = Data;
             // Overrides the Hidden default of EffectsFolderItemData, so this control shows its
@@ -31,8 +35,13 @@ namespace Photooptimizer.Controls
             Data.DeleteButtonVisibility = Visibility.Visible;
         }
 
+        /// <summary>
+        /// The list that holds the item removes it: it handles ApplicationCommands.Delete with the
+        /// item's data.
+        /// </summary>
         private void OnDeleteFolderButtonClick(object sender, EventArgs e)
         {
+            ApplicationCommands.Delete.Execute(Data, deleteButton);
         }
 
         private void OnOpenFolderButtonClick(object sender, EventArgs e)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Peru = Peru.Interop;
 using Photooptimizer.classes;
 using Lang = Ash_Lang2.Interop.Lang;
 using System.Windows;
@@ -16,6 +15,9 @@ using System.ComponentModel;
 
 namespace Photooptimizer.Dialogs
 {
+	// Inside the namespace, so that the alias does not clash with the global namespace Peru.
+	using Peru = Peru.Interop;
+
 	/// <summary>
 	/// Interaction logic for EffectsFolderDialog.xaml
 	/// </summary>
@@ -28,6 +30,9 @@ namespace Photooptimizer.Dialogs
 		{
 			this.InitializeComponent();
 			this.Init();
+
+			this.Title = Lang._("Photooptimizer.EffectFolder.Title", "Effect folders");
+			this.textBlockState.Text = Lang._("Photooptimizer.EffectFolder.Description", "The folders in which you keep your effect files:");
 
 			m_nListBoxHeight = 10;
 

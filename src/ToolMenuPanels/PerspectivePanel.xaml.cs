@@ -78,6 +78,11 @@ namespace Photooptimizer.ToolMenuPanels
 			// fill to black.
 			InitializeComponent();
 			TextBlock.Text = Lang._("Photooptimizer.PerspectiveToolPanel.Explanation", "Drag the points to adjust the perspective.");
+			border0.ToolTip = Lang._("Photooptimizer.PerspectiveToolPanel.Border.Black", "Fill the border with black");
+			border1.ToolTip = Lang._("Photooptimizer.PerspectiveToolPanel.Border.White", "Fill the border with white");
+			border2.ToolTip = Lang._("Photooptimizer.PerspectiveToolPanel.Border.Mirror", "Fill the border with the mirrored image");
+			border3.ToolTip = Lang._("Photooptimizer.PerspectiveToolPanel.Border.Edge", "Fill the border with the edge pixels");
+			extendBorderCheckbox.Content = Lang._("Photooptimizer.PerspectiveToolPanel.ExtendBorder", "Keep the whole image");
 			mode = PERSPECTIVE_MODE.RECTANGLE;
 			borderMode = BORDER_MODE.BLACK;
 			NotifyPropertyChanged();

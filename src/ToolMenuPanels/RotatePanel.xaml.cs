@@ -21,7 +21,7 @@ using WinFormsColor = System.Drawing.Color;
 
 namespace Photooptimizer.ToolMenuPanels
 {
-	public partial class RotatePanel : UserControl, INotifyPropertyChanged, IMenuItemMainSubPanel
+	public partial class RotatePanel : UserControl, INotifyPropertyChanged, IMenuItemMainSubPanel, IRotationActionHandler
 	{
 		private ILiveRotationActionHandler m_LiveRotationActionHandler;
 		
@@ -91,6 +91,11 @@ namespace Photooptimizer.ToolMenuPanels
 			Focus();
 
 			DescriptionTextBlock.Text = Lang._("Photooptimizer.Rotate.Description", "You can alternatively drag the black circle in the image.");
+			tag0.ToolTip = Lang._("Photooptimizer.Rotate.Mode.Color", "Fill the corners with the chosen colour");
+			tag1.ToolTip = Lang._("Photooptimizer.Rotate.Mode.White", "Fill the corners with white");
+			tag2.ToolTip = Lang._("Photooptimizer.Rotate.Mode.Autocrop", "Cut to the largest upright rectangle");
+			tag3.ToolTip = Lang._("Photooptimizer.Rotate.Mode.Filter", "Fill the corners from the edge pixels");
+			tag4.ToolTip = Lang._("Photooptimizer.Rotate.Mode.Neighbor", "Fill the corners from the nearest pixels");
 
 			UpdateLayout();
 

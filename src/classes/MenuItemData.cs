@@ -101,6 +101,8 @@ namespace Photooptimizer.classes
 				case MainCommands.watermark:
 				case MainCommands.text:
 				case MainCommands.cut:
+				case MainCommands.horizontal_align:
+				case MainCommands.perspective:
 				case MainCommands.rotate:
 				case MainCommands.saveas:
 				case MainCommands.vm_vertical:

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Photooptimizer
+{
+	public partial class App : Application
+	{
+	}
+}
