@@ -61,6 +61,14 @@ namespace Photooptimizer.classes
 			return new Point(Math.Max(0, Math.Min(m_nImageWidth, fX)), Math.Max(0, Math.Min(m_nImageHeight, fY)));
 		}
 
+		/// <summary>
+		/// Darkens the image outside the kept area, which the tool will cut away.
+		/// </summary>
+		protected void DarkenOutside(DrawingContext dc, Geometry keptArea)
+		{
+			dc.DrawGeometry(new SolidColorBrush(Color.FromArgb(0x90, 0, 0, 0)), null, new CombinedGeometry(GeometryCombineMode.Exclude, new RectangleGeometry(ImageRect), keptArea));
+		}
+
 		protected void DrawHandles(DrawingContext dc)
 		{
 			foreach (Point handle in m_aHandles)

@@ -97,8 +97,7 @@ namespace Photooptimizer.classes
 		public override void OnRender(DrawingContext dc, Size renderSize)
 		{
 			Rect viewRect = new Rect(ToView(m_CutRect.TopLeft), ToView(m_CutRect.BottomRight));
-			Geometry outside = new CombinedGeometry(GeometryCombineMode.Exclude, new RectangleGeometry(ImageRect), new RectangleGeometry(viewRect));
-			dc.DrawGeometry(new SolidColorBrush(Color.FromArgb(0x90, 0, 0, 0)), null, outside);
+			DarkenOutside(dc, new RectangleGeometry(viewRect));
 			dc.DrawRectangle(null, new Pen(Brushes.White, 1), viewRect);
 			DrawHandles(dc);
 		}

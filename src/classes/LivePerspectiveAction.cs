@@ -73,9 +73,7 @@ namespace Photooptimizer.classes
 		{
 			Geometry quad = new PathGeometry(new[] { new PathFigure(ToView(m_aHandles[0]), m_aHandles.Skip(1).Select(corner => new LineSegment(ToView(corner), true)), true) });
 			if (!PerspectivePanel.extendBorder)
-			{
-				dc.DrawGeometry(new SolidColorBrush(Color.FromArgb(0x90, 0, 0, 0)), null, new CombinedGeometry(GeometryCombineMode.Exclude, new RectangleGeometry(ImageRect), quad));
-			}
+				DarkenOutside(dc, quad);
 			dc.DrawGeometry(null, new Pen(Brushes.White, 1), quad);
 			DrawHandles(dc);
 		}

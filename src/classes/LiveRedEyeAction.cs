@@ -49,6 +49,10 @@ namespace Photooptimizer.classes
 
 		public override void OnLeftMouseDown(object sender, MouseButtonEventArgs e)
 		{
+			// A click beside the image puts no mark.
+			if (!ImageRect.Contains(e.GetPosition(m_View)))
+				return;
+
 			Point position = ToImage(e.GetPosition(m_View));
 			m_nSelected = m_lstMarks.FindIndex(mark => (mark - position).Length <= m_fRadius);
 			if (m_nSelected < 0)
