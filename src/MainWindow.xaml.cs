@@ -166,7 +166,7 @@ namespace Photooptimizer
 			if (lstFiles.Count == 0)
 				return;
 
-			int nMaxSize = (int)(THUMBNAIL_SIZE * GetFileListItemScaleValue());
+			int nMaxSize = ThumbnailMaxSize();
 			int nFirstNewIndex = m_lstFiles.Count;
 			AshBackgroundWorker worker = new AshBackgroundWorker();
 			worker.WorkerReportsProgress = true;
@@ -225,6 +225,11 @@ namespace Photooptimizer
 			TransformedBitmap thumbnail = new TransformedBitmap(source, new ScaleTransform(fScale, fScale));
 			thumbnail.Freeze();
 			return thumbnail;
+		}
+
+		private int ThumbnailMaxSize()
+		{
+			return (int)(THUMBNAIL_SIZE * GetFileListItemScaleValue());
 		}
 
 		public double GetFileListItemScaleValue()
@@ -314,7 +319,7 @@ namespace Photooptimizer
 					byte[] aPixels = new byte[nWidth * nHeight * 4];
 					source.CopyPixels(new Int32Rect(0, 0, nWidth, nHeight), aPixels, nWidth * 4, 0);
 					BitmapSource copy = BitmapSource.Create(nWidth, nHeight, 96, 96, PixelFormats.Bgra32, null, aPixels, nWidth * 4);
-					m_ShownItem.Thumbnail = ScaleThumbnail(copy, (int)(THUMBNAIL_SIZE * GetFileListItemScaleValue()));
+					m_ShownItem.Thumbnail = ScaleThumbnail(copy, ThumbnailMaxSize());
 				}
 			}
 			HandleUpdateEnable();

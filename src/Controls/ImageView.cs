@@ -70,11 +70,7 @@ namespace Photooptimizer.Controls
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
-            if (InputListener == null)
-                return;
-
-            InputListener.OnMouseMove(this, e);
-            InvalidateVisual();
+            InputListener?.OnMouseMove(this, e);
         }
 
         protected override void OnMouseWheel(MouseWheelEventArgs e)

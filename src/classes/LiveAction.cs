@@ -106,6 +106,7 @@ namespace Photooptimizer.classes
 			if (m_nDragIndex >= 0)
 			{
 				MoveHandle(m_nDragIndex, ToImage(e.GetPosition(m_View)));
+				m_View.InvalidateVisual();
 			}
 		}
 
