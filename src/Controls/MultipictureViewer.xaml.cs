@@ -209,9 +209,9 @@ namespace Photooptimizer.Controls
         }
 
         /// <summary>
-        /// Handles completion of all three workers and resets every worker field, not only the
-        /// sender's. If HandleUpdateEnable throws, the exception is logged and the fields keep
-        /// their values.
+        /// Handles completion of all three workers and resets the field that still holds the
+        /// sender, so a newer worker stays reachable for CancelThreads. If HandleUpdateEnable
+        /// throws, the exception is logged and the fields keep their values.
         /// </summary>
         private void m_MultiListWorkers_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -221,15 +221,15 @@ namespace Photooptimizer.Controls
                 MainWindow.Instance.HandleUpdateEnable();
 
                 // this thread is finished
-                if (m_MultiListFillWorker != null)
+                if (m_MultiListFillWorker == sender)
                     m_MultiListFillWorker = null;
 
                 // this thread is finished
-                if (m_MultiListRefreshWorker != null)
+                if (m_MultiListRefreshWorker == sender)
                     m_MultiListRefreshWorker = null;
 
                 // this thread is finished
-                if (m_SingleItemRefreshWorker != null)
+                if (m_SingleItemRefreshWorker == sender)
                     m_SingleItemRefreshWorker = null;
             }
             catch (Exception ex)

@@ -84,12 +84,12 @@ namespace Photooptimizer.Controls
         {
             get
             {
-                return m_ImageObject;
+                return (BitmapSource)GetValue(SourceProperty);
             }
 
             set
             {
-                m_ImageObject = value;
+                SetValue(SourceProperty, value);
             }
         }
 

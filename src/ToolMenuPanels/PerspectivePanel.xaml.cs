@@ -166,7 +166,7 @@ namespace Photooptimizer.ToolMenuPanels
 			OnModeClick(null, null);
 
 			mode = PERSPECTIVE_MODE.RECTANGLE;
-			Mode1.Source = this.FindResource("PhotoOptimizer.perspective_rect") as BitmapImage;
+			Mode1.Source = this.FindResource("PhotoOptimizer.perspective_rect_selected") as BitmapImage;
 
 			border0.Selected = border1.Selected = border2.Selected = border3.Selected = false;
 			border0.Selected = true;

@@ -51,7 +51,7 @@ namespace Photooptimizer.classes
                 double nGridLengthValue = 0.5;
                 // Only pixel widths give plain numeric text; star text such as "0.5*" and "Auto"
                 // fails to parse and yields 0.5.
-                if (!double.TryParse(strGridLengthValue, out nGridLengthValue))
+                if (!double.TryParse(strGridLengthValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out nGridLengthValue))
                 {
                     nGridLengthValue = 0.5;
                 }

@@ -12,7 +12,7 @@ namespace Photooptimizer.classes {
                 string strPath = @"SOFTWARE\Pelmerel\Pelmerel Photo Optimizer\UserEffectFolders";
 
                 // Creates the key on first use so the following open finds it.
-                Registry.CurrentUser.CreateSubKey(strPath, bWritable);
+                using (Registry.CurrentUser.CreateSubKey(strPath, bWritable)) { }
                 return Registry.CurrentUser.OpenSubKey(strPath, bWritable);
             } catch { }
             return null;
