@@ -20,7 +20,7 @@ namespace Photooptimizer.classes {
         private ILog log = LogfileManager.Instance.GetCurrentClassLogger();
 
         public static int MaxFolderCount {
-            get { return (+4); }
+            get { return 4; }
         }
 
         public EffectFoldersValueStore() {
