@@ -49,14 +49,14 @@ namespace Photooptimizer.classes
 
 			//get a backup name of any reason of failure
 			if (m_sTitle.Length == 0)
-				m_sTitle = m_sTitle = Path.GetFileNameWithoutExtension(m_sFullpath);
+				m_sTitle = Path.GetFileNameWithoutExtension(m_sFullpath);
 			// This second trim drops slashes and spaces but not quotes.
 			if (m_sTitle.Length > 0)
 				m_sTitle = m_sTitle.Trim(new char[] { '\\', '/', ' ' });
 
 			//25 chars should be long enough for more or less meaningfull filenames, but UI can handle it
 			if (m_sTitle.Length > 25)
-				m_sTitle = m_sTitle = m_sTitle.Substring(0, 25);
+				m_sTitle = m_sTitle.Substring(0, 25);
 
 			firePropertyChanged("Title");
 		}
