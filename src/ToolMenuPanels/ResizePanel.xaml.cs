@@ -39,9 +39,9 @@ namespace Photooptimizer.ToolMenuPanels
 			if (!m_bLock)
 			{
 				m_bLock = true;
-				int nHeight = (int)((double)nNewWidth / m_fFactor);
+				int nHeight = (int)(nNewWidth / m_fFactor);
 				ValueYControl.Text = nHeight.ToString();
-				int nPercentage = (int)((100.0 / m_fOriginalWidth) * ((double)nNewWidth) + 0.5);
+				int nPercentage = (int)((100.0 / m_fOriginalWidth) * nNewWidth + 0.5);
 				ValuePercentControl.Text = nPercentage.ToString();
 				m_bLock = false;
 			}
@@ -53,11 +53,11 @@ namespace Photooptimizer.ToolMenuPanels
 			if (!m_bLock)
 			{
 				m_bLock = true;
-				int nWidth = (int)((double)nNewHeight * m_fFactor);
+				int nWidth = (int)(nNewHeight * m_fFactor);
 				ValueXControl.Text = nWidth.ToString();
 				// The percentage comes from the derived width, so it stays relative to the
 				// original width.
-				int nPercentage = (int)((100.0 / m_fOriginalWidth) * ((double)nWidth) + 0.5);
+				int nPercentage = (int)((100.0 / m_fOriginalWidth) * nWidth + 0.5);
 				ValuePercentControl.Text = nPercentage.ToString();
 				m_bLock = false;
 			}
@@ -165,7 +165,7 @@ namespace Photooptimizer.ToolMenuPanels
 
 		private void TextBoxPercentage_TextChanged()
 		{
-			int m_nPositionPercentage = ValuePercentControl.CaretIndex;
+			int nPosition = ValuePercentControl.CaretIndex;
 
 			// Non-digits are stripped, which also drops minus signs, and the caret is clamped to
 			// the shorter text. An empty box or a number beyond int range fails TryParse and
@@ -173,7 +173,7 @@ namespace Photooptimizer.ToolMenuPanels
 			string text = Regex.Replace(ValuePercentControl.Text, @"\D", "");
 
 			ValuePercentControl.Text = text;
-			ValuePercentControl.CaretIndex = text.Length > m_nPositionPercentage ? m_nPositionPercentage : text.Length;
+			ValuePercentControl.CaretIndex = text.Length > nPosition ? nPosition : text.Length;
 			int value = 0;
 			if (int.TryParse(ValuePercentControl.Text, out value))
 			{
