@@ -218,10 +218,10 @@ namespace Photooptimizer.ToolMenuPanels
 			{
 				// The longer side is the size passed to the command.
 				int nMaxSize = getMaxSize();
-				int nCommand = MainWindow.Instance.HandleDoCommand6iEndlessProgress(0x1000000000000810UL, 1, nMaxSize, 0, 0, 0, 0, 0);
-				MainWindow.Instance.HandleShowError(nCommand);
+				int nResult = MainWindow.Instance.HandleDoCommand6iEndlessProgress(0x1000000000000810UL, 1, nMaxSize, 0, 0, 0, 0, 0);
+				MainWindow.Instance.HandleShowError(nResult);
 
-				MainWindow.Instance.updateImages(nCommand > 0, true, nCommand > 1);
+				MainWindow.Instance.updateImages(nResult > 0, true, nResult > 1);
 
 				// The image size is read again after resizing, so the label shows the new size and
 				// the boxes restart at 100 percent.
