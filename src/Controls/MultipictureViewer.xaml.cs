@@ -66,7 +66,7 @@ namespace Photooptimizer.Controls
             m_SingleItemRefreshWorker.DoWork += RefreshSingleItemThread;
             m_SingleItemRefreshWorker.WorkerSupportsCancellation = true;
 
-            ThreadSigleInfoStruct tis = new ThreadSigleInfoStruct();
+            ThreadSingleInfoStruct tis = new ThreadSingleInfoStruct();
             tis.m_nId = nId;
             // The worker gets a clone of the bitmap rather than the caller's instance.
             tis.m_Bitmap  = bitmap.Clone();
@@ -156,7 +156,7 @@ namespace Photooptimizer.Controls
         private void RefreshSingleItemThread(object sender, DoWorkEventArgs e)
         {
             BackgroundWorker thread = (BackgroundWorker)sender;
-            ThreadSigleInfoStruct tis = (ThreadSigleInfoStruct)e.Argument;
+            ThreadSingleInfoStruct tis = (ThreadSingleInfoStruct)e.Argument;
 
             // An index outside the current items ends the worker without changing anything.
             if (tis.m_nId < 0 || tis.m_nId >= m_multiPicItems.Count)
@@ -247,7 +247,7 @@ namespace Photooptimizer.Controls
             public Peru.Uri[] m_Uris;
         }
 
-        private struct ThreadSigleInfoStruct
+        private struct ThreadSingleInfoStruct
         {
             public int m_nId;
             public BitmapSource m_Bitmap;
