@@ -31,7 +31,7 @@ namespace Photooptimizer.classes
 				return false;
 
 			ImageAgeListBoxItem? p = obj as ImageAgeListBoxItem;
-			if((object?)p == null)
+			if(p == null)
 				return false;
 
 			// Two items with the same EffectMode and ColorMode are equal even when their titles or
