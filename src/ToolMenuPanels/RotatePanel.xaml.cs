@@ -45,13 +45,12 @@ namespace Photooptimizer.ToolMenuPanels
 		{
 			get
 			{
-				WinFormsColor selectedColor = m_Color;
 				return new WPFColor()
 				{
-					A = selectedColor.A,
-					R = selectedColor.R,
-					G = selectedColor.G,
-					B = selectedColor.B
+					A = m_Color.A,
+					R = m_Color.R,
+					G = m_Color.G,
+					B = m_Color.B
 				};
 			}
 			set
