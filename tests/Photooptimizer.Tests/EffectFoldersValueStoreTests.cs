@@ -3,6 +3,9 @@ using System.Linq;
 using Photooptimizer.classes;
 using Xunit;
 
+// Mono's test host has crashed when two test classes loaded their assemblies at the same time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Photooptimizer.Tests
 {
 	/// <summary>
